@@ -22,7 +22,8 @@ public class MGJSdk : MonoBehaviour {
 
 	public static MGJSdk Instance {
 		get {
-			if (_instance == null) {
+			// Compared as a plain reference: the engine counts a component made with new as null.
+			if ((object)_instance == null) {
 				
 				// Created with new rather than AddComponent, so this instance has no GameObject
 				// and no Unity lifecycle; native callbacks reach whatever component the Java side
@@ -165,6 +166,7 @@ public class MGJSdk : MonoBehaviour {
 	public void onUserLogoutSuccess(string msg)
 	{
 		Debug.Log("onUserLogoutSuccess=="+msg);
+		isLogin = false;
 	}
 	
 	public void onUserLogoutFailed(string msg)

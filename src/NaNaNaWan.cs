@@ -14,7 +14,8 @@ public class NaNaNaWan : MonoBehaviour {
 
 	public static NaNaNaWan Instance {
 		get {
-			if (_instance == null) {
+			// Compared as a plain reference: the engine counts a component made with new as null.
+			if ((object)_instance == null) {
 				
 				// Made with new, so this instance is not attached to any GameObject.
 				_instance=new NaNaNaWan();

@@ -89,8 +89,7 @@ public class NdCP : MonoBehaviour{
 	private static bool U3dNdIsLogined()
 	{
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>NDCP U3dNdIsLogined------------->");
-		// Reads PeasSDK.islogin, which is set only by a PeasSDK login success and never cleared
-		// here.
+		// Reads PeasSDK.islogin, which a PeasSDK login success sets and a logout success clears.
 		return PeasSDK.islogin;
 	}
 

@@ -17,7 +17,8 @@ public class PeasSDK : MonoBehaviour {
 
 	public static PeasSDK Instance {
 		get {
-			if (_instance == null) {
+			// Compared as a plain reference: the engine counts a component made with new as null.
+			if ((object)_instance == null) {
 				
 				// Made with new, so this is a separate object from the PeasSDK component that
 				// NdCP.CreateNew adds.
@@ -188,7 +189,7 @@ public class PeasSDK : MonoBehaviour {
 	public void onUserLoginSuccess(string msg)
 	{
 		Debug.Log("onUserLoginSuccess=="+msg);
-		// The only place islogin is set; logout success leaves it true.
+		// islogin is set here and cleared by onUserLogoutSuccess.
 		islogin = true;
 		NdCP.Instance.LoginFinish(msg);
 
@@ -208,6 +209,7 @@ public class PeasSDK : MonoBehaviour {
 	public void onUserLogoutSuccess(string msg)
 	{
 		Debug.Log("onUserLogoutSuccess=="+msg);
+		islogin = false;
 	}
 	
 	public void onUserLogoutFailed(string msg)

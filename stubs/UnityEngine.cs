@@ -30,9 +30,24 @@ namespace UnityEngine
 		}
 	}
 
+#pragma warning disable 660, 661
+	// As in the engine, a component that AddComponent did not make (one made with new) compares
+	// equal to null.
 	public class MonoBehaviour
 	{
 		public GameObject gameObject { get; internal set; }
+
+		public static bool operator ==(MonoBehaviour a, MonoBehaviour b)
+		{
+			bool aNull = (object)a == null || a.gameObject == null;
+			bool bNull = (object)b == null || b.gameObject == null;
+			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(MonoBehaviour a, MonoBehaviour b)
+		{
+			return !(a == b);
+		}
 
 		public static void DontDestroyOnLoad(object target)
 		{

@@ -23,6 +23,7 @@ public class JobTests : IDisposable
 		PeasSDK.islogin = false;
 		MGJSdk.isLogin = false;
 		NaNaNaWan.isLogin = false;
+		MGJSdk._instance = null;
 		Console.SetOut(output);
 	}
 
@@ -83,7 +84,10 @@ public class JobTests : IDisposable
 	[Fact]
 	public void Job05_LogoutAndRelogin()
 	{
+		Send(PeasSDK.Instance, "onWDJCallback", "LOGIN|SUCCESS|{\"uid\":1001,\"token\":\"t1\"}");
 		PeasSDK.Instance.Logout();
+		Send(PeasSDK.Instance, "onWDJCallback", "LOGOUT|SUCCESS");
+		Assert.False(NdCP.Instance.IsLogined());
 		PeasSDK.Instance.Relogin();
 		Sent("Logout()");
 		Sent("ReLogin()");
@@ -151,6 +155,8 @@ public class JobTests : IDisposable
 		Assert.Equal("1", got["result"]);
 		MGJSdk.Instance.Logout();
 		Sent("Logout()");
+		MGJSdk.Instance.onUserLogoutSuccess("ok");
+		Assert.False(MGJSdk.isLogin);
 	}
 
 	[Fact]
@@ -166,11 +172,10 @@ public class JobTests : IDisposable
 	[Fact]
 	public void Job12_MGJSendCpSid()
 	{
-		MGJSdk sdk = new MGJSdk();
-		sdk.SendCpSid();
+		MGJSdk.Instance.SendCpSid();
 		Sent("SendCpSid(101)");
-		sdk.sid = "7";
-		sdk.SendCpSid();
+		MGJSdk.Instance.sid = "7";
+		MGJSdk.Instance.SendCpSid();
 		Sent("SendCpSid(7)");
 	}
 
