@@ -77,10 +77,10 @@ public class PeasSDK : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// orderPriceInfen is in whole units; the SDK receives it times 100, so 6 goes out as 600.
+	/// orderPrice is in whole units; the SDK receives it times 100, so 6 goes out as 600.
 	/// Large values overflow int silently.
 	/// </summary>
-	public void Pay(string orderDesc, int orderPriceInfen, string GameOrderMark)
+	public void Pay(string orderDesc, int orderPrice, string GameOrderMark)
 	{
 		using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
@@ -88,7 +88,7 @@ public class PeasSDK : MonoBehaviour {
 			{
 				
 				// The Java method is named "Pay" with capital P, while init uses lower case.
-				jo.Call("Pay", orderDesc, orderPriceInfen * 100, GameOrderMark);
+				jo.Call("Pay", orderDesc, orderPrice * 100, GameOrderMark);
 			}
 		}				
 	}
@@ -108,10 +108,10 @@ public class PeasSDK : MonoBehaviour {
 			{
 				// The login JSON must hold "uid" and "token"; a missing key throws, and token must
 				// be a JSON string or the cast fails.
-				JsonData test = JsonMapper.ToObject(split[2]);
+				JsonData loginData = JsonMapper.ToObject(split[2]);
 				Debug.LogWarning("get wandoujia data>>>>>> "+split[2]);
-				UID = test["uid"].ToString();
-				token = (string)test["token"];
+				UID = loginData["uid"].ToString();
+				token = (string)loginData["token"];
 				
 			// Called only after UID and token are stored, so LoginFinish subscribers can read
 			// them.
