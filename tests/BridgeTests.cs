@@ -8,16 +8,16 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, then the rules they rest on. What reached the Java side is
+/// One test for each thing the scripts do, then the rules they rest on. What reached the Java side is
 /// read back from the console lines of the Unity stand-in.
 /// </summary>
-public class JobTests : IDisposable
+public class BridgeTests : IDisposable
 {
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 	Hashtable got;
 
-	public JobTests()
+	public BridgeTests()
 	{
 		NdCP.Instance.CleanUp();
 		PeasSDK.islogin = false;
@@ -44,7 +44,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job01_InstanceIsOneKeptObjectUntilCleanUp()
+	public void InstanceIsOneKeptObjectUntilCleanUp()
 	{
 		NdCP first = NdCP.Instance;
 		Assert.Equal("NDCP", first.gameObject.name);
@@ -55,14 +55,14 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job02_Init()
+	public void InitCallsJavaInit()
 	{
 		NdCP.Instance.Init("app", "key");
 		Sent("init(app, key)");
 	}
 
 	[Fact]
-	public void Job03_LoginStoresUidAndTokenAndRaisesLoginFinish()
+	public void LoginStoresUidAndTokenAndRaisesLoginFinish()
 	{
 		NdCP.Instance.LoginFinishEvent += message => got = message;
 		NdCP.Instance.Login();
@@ -75,14 +75,14 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job04_BuyAsynPaysInHundredths()
+	public void BuyAsynPaysInHundredths()
 	{
 		NdCP.Instance.BuyAsyn("order-1", "p1", "gems", 6, 6, 1, "gems", "");
 		Sent("Pay(元宝, 600, order-1)");
 	}
 
 	[Fact]
-	public void Job05_LogoutAndRelogin()
+	public void LogoutClearsLoginAndReloginCallsJava()
 	{
 		Send(PeasSDK.Instance, "onWDJCallback", "LOGIN|SUCCESS|{\"uid\":1001,\"token\":\"t1\"}");
 		PeasSDK.Instance.Logout();
@@ -94,7 +94,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job06_ResultsFromJavaRaiseEventsWithParsedMessage()
+	public void ResultsFromJavaRaiseEventsWithParsedMessage()
 	{
 		NdCP ndcp = NdCP.Instance;
 		ndcp.InitFinish("a=1");
@@ -115,7 +115,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job07_StringToHashtable()
+	public void StringToHashtableParsesPairsAndNesting()
 	{
 		Hashtable data = NdCP.StringToHashtable("a=1&b=2&c=d=e&skip&a=3");
 		Assert.Equal("3", data["a"]);
@@ -125,14 +125,14 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job08_ApplicationQuit()
+	public void ApplicationQuitQuits()
 	{
 		NdCP.Instance.ApplicationQuit();
 		Sent("Quit()");
 	}
 
 	[Fact]
-	public void Job09_MGJStart()
+	public void MGJStartReportsLoginOrInitFinish()
 	{
 		MGJSdk.Instance.Initparameter();
 		Sent("Initparameter(YOUR_APP_ID, YOUR_APP_KEY)");
@@ -145,7 +145,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job10_MGJLoginAndLogout()
+	public void MGJLoginAndLogoutSetAndClearLogin()
 	{
 		NdCP.Instance.LoginFinishEvent += message => got = message;
 		MGJSdk.Instance.Login();
@@ -160,7 +160,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job11_MGJUserName()
+	public void MGJUserNameStoresMidAndName()
 	{
 		MGJSdk.Instance.userName();
 		Sent("userName()");
@@ -170,7 +170,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job12_MGJSendCpSid()
+	public void MGJSendCpSidSendsCurrentSid()
 	{
 		MGJSdk.Instance.SendCpSid();
 		Sent("SendCpSid(101)");
@@ -180,7 +180,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job13_MGJPaySuccessRaisesBuyFinish()
+	public void MGJPaySuccessRaisesBuyFinish()
 	{
 		Send(MGJSdk.Instance, "userNameCallBack", "42|alice");
 		MGJSdk.Instance.Pay("item", "6", "5");
@@ -191,7 +191,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job14_NaNaNaWanStartLoadsChooseServerAndLogsIn()
+	public void NaNaNaWanStartLoadsChooseServerAndLogsIn()
 	{
 		NdCP.Instance.LoginFinishEvent += message => got = message;
 		NaNaNaWan.Instance.Init();
@@ -204,7 +204,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job15_NaNaNaWanLoginAndSwitchAccount()
+	public void NaNaNaWanLoginAndSwitchAccount()
 	{
 		NdCP.Instance.LoginFinishEvent += message => got = message;
 		NaNaNaWan.Instance.login();
@@ -218,14 +218,14 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job16_NaNaNaWanSubmitInfo()
+	public void NaNaNaWanSubmitInfoSendsAllFive()
 	{
 		NaNaNaWan.Instance.submitInfo("1", "s1", "r1", "hero", "10");
 		Sent("submitInfo(1, s1, r1, hero, 10)");
 	}
 
 	[Fact]
-	public void Job17_NaNaNaWanPay()
+	public void NaNaNaWanPaySendsMoneyAsInt()
 	{
 		NaNaNaWan.Instance.pay("gems", 6, "info", "1");
 		Sent("pay(gems, 6, info, 1)");
